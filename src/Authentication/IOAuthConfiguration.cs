@@ -1,0 +1,11 @@
+using System.Net;
+
+namespace NVIDIA.GridService.Authentication
+{
+    public interface IOAuthConfiguration
+    {
+        string ContentType { get; }
+
+        WebHeaderCollection Headers { get; }
+    }
+}

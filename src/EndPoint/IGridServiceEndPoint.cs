@@ -1,0 +1,7 @@
+namespace NVIDIA.GridService.EndPoint
+{
+    public interface IGridServiceEndPoint : IServiceEndPoint
+    {
+        int? Port { get; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace NVIDIA.GridService.EndPoint
+{
+    public interface IServiceEndPoint
+    {
+        string Server { get; }
+
+        string EndPointUrl { get; }
+    }
+}

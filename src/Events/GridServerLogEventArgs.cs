@@ -1,0 +1,9 @@
+using System;
+
+namespace NVIDIA.GridService.Events
+{
+    public class GridServerLogEventArgs : EventArgs
+    {
+        public GridServerLogEventArgs() : base() { }
+    }
+}
