@@ -11,7 +11,6 @@ using System.Windows;
 using System.Windows.Threading;
 using NVIDIA.GridService.InteropServices.StreamClient;
 
-using GFExperience.Services.MetacriticService;
 
 
 using System.Windows.Controls;

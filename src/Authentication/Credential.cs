@@ -5,7 +5,6 @@
 using System;
 using System.Security;
 using System.Security.Cryptography;
-using NVIDIA.Win32Api;
 
 namespace NVIDIA.GridService.Authentication
 {

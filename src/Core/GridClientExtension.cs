@@ -204,7 +204,7 @@ namespace NVIDIA.GridService.Core
             if (client == IntPtr.Zero)
                 return NVbResult.NVB_R_INVALID_PARAM;
 
-            NVbAuthInfo authInfo = new NVbAuthInfo { type = authToken.IsValid ? NVbAuthType.NVB_AUTH_TYPE_NVIDIA_JWT_SAML : NVbAuthType.NVB_AUTH_TYPE_UNKNOWN,
+            NVbAuthInfo authInfo = new NVbAuthInfo { type = authToken.IsValid ? NVbAuthType.NVB_AUTH_OAUTH2 : NVbAuthType.NVB_AUTH_INVALID,
                                                      token = authToken.RawToken.GetUnsecureString()
             };
             return nvbSetAuthInfo(client, authInfo);
@@ -225,7 +225,7 @@ namespace NVIDIA.GridService.Core
             IntPtr buffer = default(IntPtr);
             NVbResult ret_gamelist = nvbGetGameList(client, language, CacheDir, ref count, ref buffer);
 
-            if (ret_gamelist == NVbResult.NVB_OK)
+            if (ret_gamelist == NVbResult.NVB_R_SUCCESS)
             {
                 IntPtr gameTitlePtr = buffer;
                 for (int i = 0; i < count; i++)
@@ -255,7 +255,7 @@ namespace NVIDIA.GridService.Core
             IntPtr buffer = default(IntPtr);
             NVbResult ret_gamelist = nvbGetGameList(client, language, CacheDir, ref count, ref buffer);
 
-            if (ret_gamelist == NVbResult.NVB_OK)
+            if (ret_gamelist == NVbResult.NVB_R_SUCCESS)
             {
                 rawPtrList = new List<IntPtr>(count);
                 IntPtr gameTitlePtr = buffer;

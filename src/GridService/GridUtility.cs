@@ -1,7 +1,6 @@
 using System;
 using System.Reflection;
 using GFEClientCore.Common;
-using GFEClientCore.Global;
 using Microsoft.Win32;
 using Touchstone.Infrastructure.Registry;
 using System.Net.NetworkInformation;

@@ -1,0 +1,6 @@
+namespace NVIDIA.GridService.EndPoint
+{
+    public interface IAuthServiceEndPoint : IServiceEndPoint
+    {
+    }
+}
