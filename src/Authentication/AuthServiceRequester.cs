@@ -145,7 +145,7 @@ namespace NVIDIA.GridService.Authentication
 			// server as %2B and %2F.
 			var oauthQuery = string.Format("grant_type={0}&refresh_token={1}",
 										   oauthConfig.GrantType,
-										   Uri.EscapeDataString(token.RawToken.GetUnsecureString() ?? string.Empty));
+										   Uri.EscapeDataString(token.RefreshToken.GetUnsecureString() ?? string.Empty));
 
 			// The UTF8 encoding conversion from query
 			var utf8Encoder = new UTF8Encoding();
