@@ -31,7 +31,7 @@ namespace NVIDIA.Win32.Interop
         protected override HandleRef BuildWindowCore(HandleRef hwndParent)
         {
             HWND hwnd = BuildWindowOverride(new HWND(hwndParent.Handle));
-            return new HandleRef(this, hwnd == null ? IntPtr.Zero : hwnd.DangerousGetHandle());
+            return new HandleRef(this, hwnd.DangerousGetHandle());
         }
 
         protected override void DestroyWindowCore(HandleRef hwnd)
