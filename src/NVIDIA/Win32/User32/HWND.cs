@@ -4,24 +4,30 @@ using Microsoft.Win32.SafeHandles;
 namespace NVIDIA.Win32.User32
 {
     /// <summary>
-    /// Window handle. It does not own the window: disposing it leaves the window as it is.
+    /// Window handle. One that owns its window destroys the window when released; one that does
+    /// not, as returned by user32 or made from a bare handle, leaves the window as it is.
     /// </summary>
     public sealed class HWND : SafeHandleZeroOrMinusOneIsInvalid
     {
         public HWND()
-            : base(true)
+            : base(false)
         {
         }
 
         public HWND(IntPtr hwnd)
-            : base(true)
+            : this(hwnd, false)
+        {
+        }
+
+        public HWND(IntPtr hwnd, bool ownsWindow)
+            : base(ownsWindow)
         {
             SetHandle(hwnd);
         }
 
         protected override bool ReleaseHandle()
         {
-            return true;
+            return NativeMethods.DestroyWindow(handle);
         }
     }
 }

@@ -10,6 +10,18 @@ namespace NVIDIA.Win32.User32
     {
         DESTROY = 0x0002,
         CLOSE = 0x0010,
+        MOUSEACTIVATE = 0x0021,
+    }
+
+    /// <summary>
+    /// Answers to WM_MOUSEACTIVATE.
+    /// </summary>
+    public enum MA
+    {
+        ACTIVATE = 1,
+        ACTIVATEANDEAT = 2,
+        NOACTIVATE = 3,
+        NOACTIVATEANDEAT = 4,
     }
 
     /// <summary>
