@@ -20,31 +20,31 @@ namespace NVIDIA.GridService.InteropServices.StreamClient.AudioRenderer
         /// Gets the frame length in milliseconds.
         /// </summary>
         [MarshalAs(UnmanagedType.U2)]
-        public int frameLengthMs;
+        public ushort frameLengthMs;
 
         /// <summary>
         /// Gets the number of channels in audio frame.
         /// </summary>
         [MarshalAs(UnmanagedType.U1)]
-        public int numChannels;
+        public byte numChannels;
 
         /// <summary>
         /// Gets the number of bits per sample.
         /// </summary>
         [MarshalAs(UnmanagedType.U1)]
-        public int bitsPerSample;
+        public byte bitsPerSample;
 
         /// <summary>
         /// Gets the sampling rate.
         /// </summary>
         [MarshalAs(UnmanagedType.U2)]
-        public int samplesPerSec;
+        public ushort samplesPerSec;
 
         /// <summary>
         /// Gets a value indicating whether packet loss is concealed (modified) in frame.
         /// </summary>
         [MarshalAs(UnmanagedType.U1)]
-        public int lossConcealed;
+        public bool lossConcealed;
 
         /// <summary>
         /// Gets a pointer to the byte array packet that represents the PCM audio data.
