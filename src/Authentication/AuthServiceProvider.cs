@@ -112,6 +112,12 @@ namespace NVIDIA.GridService.Authentication
             }
             catch(WebException ex)
             {
+                // An error reply holds its stream and connection until it is closed.
+                if (ex.Response != null)
+                {
+                    ex.Response.Close();
+                }
+
                 // A server reply such as 400 or 401 arrives here as ProtocolError, which falls to
                 // default and maps to Unknown.
                 switch (ex.Status)
