@@ -375,8 +375,9 @@ namespace NVIDIA.GridService.Core
 
                 if (gameMeta.metaDataKey == IdentifierMinage)
                 {
-                    int age = int.MinValue;
-                    Int32.TryParse(gameMeta.value, out age);
+                    int age;
+                    if (!Int32.TryParse(gameMeta.value, out age))
+                        age = int.MinValue;
                     gameTitle.MinimumAge = age;
                 }
 
