@@ -207,7 +207,7 @@ namespace GFEClientControls
 
                 process.Close();
                 process.Dispose();
-                process = null;
+                _process = null;
             }
             catch
             {

@@ -157,9 +157,10 @@ namespace GridService
 
         protected override bool TranslateAcceleratorCore(ref System.Windows.Interop.MSG msg, ModifierKeys modifiers)
         {
-            // Requires exactly Alt as the modifier, so Alt+Shift with the same key does not match.
+            // Requires exactly Alt as the modifier, so Alt+Shift with the same key does not match,
+            // and only the key-down (WM_SYSKEYDOWN), so one press raises the event once.
             // The null test skips the raise when no handler is attached.
-            if(modifiers == ModifierKeys.Alt && (int)msg.wParam == 0x71 && FocusReleaseShortcutTriggered != null )
+            if(modifiers == ModifierKeys.Alt && msg.message == 0x0104 && (int)msg.wParam == 0x71 && FocusReleaseShortcutTriggered != null )
             {
                 FocusReleaseShortcutTriggered(this, new EventArgs());
             }
