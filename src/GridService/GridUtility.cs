@@ -40,11 +40,13 @@ namespace GridService
             bool isAvailable = false;
             try
             {
-                RegistryKey gridKey = RegistrySettings.OpenKeyForPath(GridAssemblyRegRoot, RegistryLocation.LocalMachineX64, true);
-                if (gridKey != null)
+                using (RegistryKey gridKey = RegistrySettings.OpenKeyForPath(GridAssemblyRegRoot, RegistryLocation.LocalMachineX64, true))
                 {
-                    var confirmed = gridKey.GetValue(EnableGridRegKey);
-                    isAvailable = confirmed == null ? false : Convert.ToInt32(confirmed) > 0;
+                    if (gridKey != null)
+                    {
+                        var confirmed = gridKey.GetValue(EnableGridRegKey);
+                        isAvailable = confirmed == null ? false : Convert.ToInt32(confirmed) > 0;
+                    }
                 }
             }
             catch (Exception e)
