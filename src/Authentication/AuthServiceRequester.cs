@@ -60,15 +60,15 @@ namespace NVIDIA.GridService.Authentication
 			//	curl -X POST -vu <client-id>:<client-secret> https://api.twitter.com/oauth2/token -d 'grant_type=client_credentials'\\
 			//
 			// Encoding client id and client secret via BASE64 into authentication header.
-			var perfectBase64Key = string.Format("{0}:{1}", AuthServiceExtension.DefaultClientId,
+			var base64Key = string.Format("{0}:{1}", AuthServiceExtension.DefaultClientId,
 															AuthServiceExtension.DefaultClientSecret).EncodeToBase64();
 
 			// The header is "Basic " plus the base64 of "id:secret"; for example, id "ab" and
 			// secret "cd" give "Basic YWI6Y2Q=".
 			oauthConfig.Headers = new WebHeaderCollection()
 									{
-										{ "Authorization", string.Format("Basic {0}", perfectBase64Key) }
-									};;
+										{ "Authorization", string.Format("Basic {0}", base64Key) }
+									};
 
 			// Each value is percent-escaped so that '&' or '=' cannot split the form, e.g. "a&b"
 			// becomes "a%26b". A null UserId sends an empty username, but a null Password throws
@@ -79,9 +79,8 @@ namespace NVIDIA.GridService.Authentication
 										   Uri.EscapeDataString(credential.Password.GetUnsecureString() ?? string.Empty));
 
 			// The UTF8 encoding conversion from query
-			var utf8Encoder = new UTF8Encoding();
 			// The body is UTF-8 to match the charset declared in ContentType.
-			var binaryOfUtf8 = utf8Encoder.GetBytes(oauthQuery);
+			var binaryOfUtf8 = new UTF8Encoding().GetBytes(oauthQuery);
 
 			Logger.InfoFormat("Requesting auth token from: {0}", EndPoint.GetSecuredEndPointUrl());
 
@@ -133,13 +132,13 @@ namespace NVIDIA.GridService.Authentication
 			//	curl -X POST -vu <client-id>:<client-secret> https://api.twitter.com/oauth2/token -d 'grant_type=client_credentials'\\
 			//
 			// Encoding client id and client secret via BASE64 into authentication header.
-			var perfectBase64Key = string.Format("{0}:{1}", AuthServiceExtension.DefaultClientId,
+			var base64Key = string.Format("{0}:{1}", AuthServiceExtension.DefaultClientId,
 															AuthServiceExtension.DefaultClientSecret).EncodeToBase64();
 
 			oauthConfig.Headers = new WebHeaderCollection()
 									{
-										{ "Authorization", string.Format("Basic {0}", perfectBase64Key) }
-									};;
+										{ "Authorization", string.Format("Basic {0}", base64Key) }
+									};
 
 			// Escaped the same way as the login form, so characters such as '+' or '/' reach the
 			// server as %2B and %2F.
@@ -148,8 +147,7 @@ namespace NVIDIA.GridService.Authentication
 										   Uri.EscapeDataString(token.RefreshToken.GetUnsecureString() ?? string.Empty));
 
 			// The UTF8 encoding conversion from query
-			var utf8Encoder = new UTF8Encoding();
-			var binaryOfUtf8 = utf8Encoder.GetBytes(oauthQuery);
+			var binaryOfUtf8 = new UTF8Encoding().GetBytes(oauthQuery);
 
 			Logger.InfoFormat("Requesting to refresh auth token from: {0}", EndPoint.GetSecuredEndPointUrl());
 

@@ -14,9 +14,9 @@ namespace NVIDIA.GridService.Authentication
 		{
 			if (secureString == null)
 			{
-					throw new ArgumentNullException("secureString");
+				throw new ArgumentNullException("secureString");
 			}
-					var unmanagedString = IntPtr.Zero;
+			var unmanagedString = IntPtr.Zero;
 			try
 			{
 				unmanagedString = Marshal.SecureStringToGlobalAllocUnicode(secureString);

@@ -6,6 +6,6 @@ namespace NVIDIA.GridService.Authentication
     {
         RequestResult<byte[]> RequestResponse(
             NVIDIA.GridService.EndPoint.IAuthServiceEndPoint endPoint, IOAuthConfiguration config,
-            byte[] data, int timeout = -2147483648);
+            byte[] data, int timeout = int.MinValue);
     }
 }

@@ -40,8 +40,7 @@ namespace NVIDIA.GridService.Authentication
             // written. Other input is copied character by character and then made read-only.
             if (!String.IsNullOrWhiteSpace(rawToken))
             {
-                var chars = rawToken.ToCharArray();
-                foreach (char c in chars)
+                foreach (char c in rawToken)
                 {
                     RawToken.AppendChar(c);
                 }
@@ -51,8 +50,7 @@ namespace NVIDIA.GridService.Authentication
 			AccessToken = new SecureString();
 			if (!String.IsNullOrWhiteSpace(accessToken))
 			{
-				var chars = accessToken.ToCharArray();
-				foreach (char c in chars)
+				foreach (char c in accessToken)
 				{
 					AccessToken.AppendChar(c);
 				}
@@ -62,8 +60,7 @@ namespace NVIDIA.GridService.Authentication
 			RefreshToken = new SecureString();
 			if (!String.IsNullOrWhiteSpace(refreshToken))
 			{
-				var chars = refreshToken.ToCharArray();
-				foreach (char c in chars)
+				foreach (char c in refreshToken)
 				{
 					RefreshToken.AppendChar(c);
 				}
