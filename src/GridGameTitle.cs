@@ -103,9 +103,9 @@ namespace NVIDIA.GridService
             this.DateReleased = releasedDate;
             // Any nonzero value counts as true, so 1, 2 and -1 all enable the flag and only 0
             // disables it.
-            this.SupportSingle = supportSingle == 0 ? false : true;
-            this.SupportMulti = supportMulti == 0 ? false : true;
-            this.Featured = featured == 0 ? false : true;
+            this.SupportSingle = supportSingle != 0;
+            this.SupportMulti = supportMulti != 0;
+            this.Featured = featured != 0;
             this.MaxSingleSession = maxSingleSession;
 
 

@@ -174,9 +174,9 @@ namespace NVIDIA.GridService.Core
         internal static NVbResult InitializeClient(this IntPtr client, NVbClientInitParams initParams)
         {
             Logger.InfoFormat("Initializing client with server: {0}, port: {1}", initParams.serverName, initParams.port);
-            NVbResult num = nvbInitializeClient(client, initParams);
-            Logger.InfoFormat("Client initialization result : {0}", num);
-            return num;
+            NVbResult result = nvbInitializeClient(client, initParams);
+            Logger.InfoFormat("Client initialization result : {0}", result);
+            return result;
         }
 
         /// <summary>
@@ -187,10 +187,10 @@ namespace NVIDIA.GridService.Core
         /// <returns></returns>
         internal static NVbResult RegisterCallback(this IntPtr client, NVbCallbacks callbacks)
         {
-            NVbResult num = nvbRegisterCallbacks(client, callbacks);
-            Logger.InfoFormat("Client callback registered : {0}", num);
+            NVbResult result = nvbRegisterCallbacks(client, callbacks);
+            Logger.InfoFormat("Client callback registered : {0}", result);
 
-            return num;
+            return result;
         }
 
         /// <summary>
@@ -261,7 +261,7 @@ namespace NVIDIA.GridService.Core
                 IntPtr gameTitlePtr = buffer;
                 for (int i = 0; i < count; i++)
                 {
-                    rawPtrList.Add(new IntPtr(gameTitlePtr.ToInt64()));
+                    rawPtrList.Add(gameTitlePtr);
                     gameTitlePtr = new IntPtr(gameTitlePtr.ToInt64() + NvbTitleSize);
                 }
             }
@@ -297,15 +297,14 @@ namespace NVIDIA.GridService.Core
             IntPtr controllers = marshalled.gameControllers;
             for (int i = 0; i < marshalled.numControllers; i++)
             {
-                var inputDevices = (NVbInputDevice)Marshal.PtrToStructure(controllers, typeof(NVbInputDevice));
-                FieldInfo sMemInfo = inputDevices.type.GetType().GetField(inputDevices.type.ToString());
+                var inputDevice = (NVbInputDevice)Marshal.PtrToStructure(controllers, typeof(NVbInputDevice));
+                FieldInfo sMemInfo = inputDevice.type.GetType().GetField(inputDevice.type.ToString());
                 if (sMemInfo != null)
                 {
                     ResourceKeyAttribute[] attArray = sMemInfo.GetCustomAttributes(typeof(ResourceKeyAttribute), false).OfType<ResourceKeyAttribute>().OrderBy(a => a.Index).ToArray();
                     if (attArray.Length > 0)
                     {
-                        int idx = 0;
-                        gameTitle.SupportedInputDevices.Add(attArray[idx].Value);
+                        gameTitle.SupportedInputDevices.Add(attArray[0].Value);
                     }
                 }
                 controllers = new IntPtr(controllers.ToInt64() + Marshal.SizeOf(typeof(NVbInputDevice)));
@@ -407,8 +406,7 @@ namespace NVIDIA.GridService.Core
         /// <returns></returns>
         internal static NVbResult PlayGame(this IntPtr client, NVbPlayParams playParams)
         {
-            NVbResult ret = nvbPlay(client, playParams);
-            return ret;
+            return nvbPlay(client, playParams);
         }
 
 
@@ -458,8 +456,7 @@ namespace NVIDIA.GridService.Core
         /// <returns></returns>
         internal static NVbResult SetAvailableInputDevices(this IntPtr client, uint numDevices, [In] [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 0)]NVbInputDevice[] devices)
         {
-            NVbResult ret = nvbSetAvailableInputDevices(client, numDevices, devices);
-            return ret;
+            return nvbSetAvailableInputDevices(client, numDevices, devices);
         }
 
         internal static Size BuildConnectedData(this IntPtr data)

@@ -67,8 +67,7 @@ namespace NVIDIA.GridService.InteropServices.StreamClient
             {
                 var setting = splitArg[1].Trim();
                 var value = splitArg[2].Trim().Replace(",", string.Empty);
-                var kvp = new KeyValuePair<string, string>(setting, value);
-                return kvp;
+                return new KeyValuePair<string, string>(setting, value);
             }
 
             return new KeyValuePair<string, string>(null, null);
@@ -95,7 +94,7 @@ namespace NVIDIA.GridService.InteropServices.StreamClient
                             // A line without a colon, such as a blank one, makes splitArray[1]
                             // throw, and a repeated key makes Add throw; both end in the catch
                             // below.
-                            ConfigFileSettings.Add(splitArray[0].ToString().Trim(), splitArray[1].ToString().Trim().Replace(",", string.Empty));
+                            ConfigFileSettings.Add(splitArray[0].Trim(), splitArray[1].Trim().Replace(",", string.Empty));
                         }
                     }
                     catch(Exception ex)
