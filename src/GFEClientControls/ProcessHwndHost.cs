@@ -156,7 +156,7 @@ namespace GFEClientControls
             int style = NativeMethods.GetWindowLong(_hWnd, GWL.GWL_STYLE);
 
             // the window becomes a plain child window (WS_CHILD only)
-            style = 0x40000000;
+            style = (int)WS.CHILD;
             NativeMethods.SetWindowLong(_hWnd, GWL.GWL_STYLE, style);
 
             // this ensures we can do out raw input properly
@@ -170,7 +170,6 @@ namespace GFEClientControls
             ShutdownProcesses();
 
             hwnd.Dispose();
-            hwnd = null;
         }
 
         public void ShutdownProcesses(string processName = "")

@@ -98,7 +98,6 @@ namespace GridService
         protected override void DestroyWindowOverride(HWND hwnd)
         {
             hwnd.Dispose();
-            hwnd = null;
         }
 
         protected override System.IntPtr WndProcOverride(HWND hwnd, WM msg, System.IntPtr wParam, System.IntPtr lParam)
