@@ -9,7 +9,7 @@ namespace GridService
 {
     public static class GridUtility
     {
-        #region Variabls
+        #region Variables
 
         //Assembly dll to be loaded
         public const string StreamerAssembly = "nvwinstreamc.dll";
