@@ -1,5 +1,5 @@
 /*
- * Runs every job of the library that runs here, with the stand-ins in stubs/, and prints what
+ * Runs each part of the library that runs here, with the stand-ins in stubs/, and prints what
  * comes back. Run it from its output folder, which holds the sample catalog and streamer settings:
  *   mono Example.exe <token url> <user> <password> <grid server> <grid port> <game id> <user age> [streamer:Key: Value, ...]
  */
